@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+
+using UnityEngine;
+
+
+
+[Serializable()]
+public partial class Wave {
+
+
+
+	/// <summary>
+	/// Yields zombies in stored order; no sorting happens here.
+	/// </summary>
+	public IEnumerable<ZombiePreset> zombies_sorted_by_level {
+		get {
+		
+			foreach (ZombiePreset zombie in zombies) {
+			
+				yield return zombie;
+			}
+		}
+	}
+}
