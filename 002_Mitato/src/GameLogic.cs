@@ -8,7 +8,11 @@ public class GameLogic:MonoBehaviour{
     BeginningWave,
     PlayingWave,
     EndingWave,
-    LevelWon
+    LevelWon,
+    PreInterstitial,
+    PostInterstitial,
+    VideoReward,
+    PostVideoReward
   }
 
   /// <summary>
@@ -25,6 +29,12 @@ public class GameLogic:MonoBehaviour{
 
   [System.NonSerialized]
   static public bool debug = false, cheat = false, cheated = false;
+
+  /// <summary>
+  /// Seconds spent in the current ad state.
+  /// </summary>
+  [System.NonSerialized]
+  static public float elapsed;
 
   public ZombieFSM     zombiePrefab;
   public Scenario[]    scenarios;

@@ -13,7 +13,7 @@ public static class LevelManager{
   /// until its pref is written false.
   /// </summary>
   public static bool IsLevelLocked(object scenario, object level){
-    return GameLogic.debug ? false : (object.Equals(scenario, 0) && object.Equals(level, 0)) ? false : Mitato.Prefs.Get<bool>("scenario_" + scenario + "_level_" + level + "_locked", true);
+    return GameLogic.debug ? false : (object.Equals(scenario, 0) && object.Equals(level, 0)) ? false : Mitato.Prefs.Get("scenario_" + scenario + "_level_" + level + "_locked", true);
   }
   public static void UnlockLevel(object scenario, object level){
     Mitato.Prefs.Set("scenario_" + scenario + "_level_" + level + "_locked", false);

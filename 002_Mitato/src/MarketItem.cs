@@ -21,7 +21,7 @@ public class MarketItem:ScriptableObject{
   public int stock{
     get{
       // Reads stock_start until a value has been stored.
-      return Mitato.Prefs.Get<int>(stock_pref_key, stock_start);
+      return Mitato.Prefs.Get(stock_pref_key, stock_start);
     }
 
     set{

@@ -5,8 +5,14 @@ using UnityEngine;
 
 
 
-[Serializable()]
 public partial class Scenario : ScriptableObject {
+	
+	/// <summary>
+	/// Their children are the points of path and fallback.
+	/// </summary>
+	public Transform waypoints;
+	
+	public Transform fallback_points;
 	
 	
 	/// <summary>

@@ -32,6 +32,15 @@ public partial class Scenario:ScriptableObject{
     AstarPath.active.astarData.DeserializeGraphs(graphData.bytes);
   }
 
+  /// <summary>
+  /// The positions of tr's children, in order.
+  /// </summary>
+  public System.Collections.Generic.IEnumerable<Vector3> build_vector_list(Transform tr){
+    foreach(Transform child in tr){
+      yield return child.position;
+    }
+  }
+
   public Vector3[] StartPoints{
     get{ return _startPoints; }
     set{ _startPoints = value; }

@@ -1,7 +1,7 @@
 using Mitato;
 using UnityEngine;
 
-public class TouchGui : MonoBehaviour
+public partial class TouchGui : MonoBehaviour
 {
 	public string years;
 	public TouchArea[] touchAreas;
@@ -13,7 +13,7 @@ public class TouchGui : MonoBehaviour
 	{
 		foreach (TouchArea area in touchAreas)
 		{
-			if (object.Equals(area.latchedFinger, fingerId))
+			if (object.Equals(area.fingerId, fingerId))
 				return area;
 		}
 		return null;

@@ -8,7 +8,6 @@ using UnityEngine;
 
 
 
-[Serializable()]
 public partial class TouchManager {
 
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 [System.Serializable]
-public class TouchManager
+public partial class TouchManager
 {
 	private List<TouchArea> _touchAreas;
 

@@ -5,7 +5,6 @@ using UnityEngine;
 
 
 
-[Serializable()]
 public partial class Wave {
 
 

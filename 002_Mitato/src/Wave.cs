@@ -28,7 +28,7 @@ public partial class Wave{
   /// </summary>
   public void Start(){
     zombiesOnStage = 0;
-    zombiePresets = new Boo.Lang.List(every(zombies));
+    zombiePresets = new Boo.Lang.List(zombies_sorted_by_level);
   }
 
   public Boo.Lang.List zombiePresets{

@@ -4,7 +4,7 @@ namespace Mitato
 {
 	public static class Utils
 	{
-		public static void SetLayerRecursively(GameObject obj, int newLayer)
+		public static void SetLayerRecursively(this GameObject obj, int newLayer)
 		{
 			// Compares references so that objects Unity has destroyed are still processed.
 			if (object.ReferenceEquals(obj, null)) return;
