@@ -16,6 +16,8 @@ namespace Example
 		readonly Dictionary<int, Vector2> fingers = new Dictionary<int, Vector2>();
 		readonly Dictionary<int, Vector2> last = new Dictionary<int, Vector2>();
 		readonly HashSet<int> began = new HashSet<int>();
+		// The scene that drew the last frame's screen.
+		string drawn;
 
 		public Runner(bool cheat = false, bool debug = false)
 		{
@@ -97,6 +99,7 @@ namespace Example
 			}
 			foreach (var t in touches) last[t.fingerId] = fingers[t.fingerId];
 			began.Clear();
+			drawn = Application.loadedLevelName;
 			Engine.Frame(touches.ToArray(), down.HasValue ? new[] { down.Value } : new KeyCode[0], new[] { up });
 		}
 
@@ -108,7 +111,7 @@ namespace Example
 			var sb = new StringBuilder();
 			foreach (string e in Engine.events) sb.Append("> ").Append(e).Append('\n');
 			if (Quit) return sb.Append("quit\n").ToString();
-			sb.Append("screen ").Append(Application.loadedLevelName).Append(":\n");
+			sb.Append("screen ").Append(drawn).Append(":\n");
 			foreach (GuiDraw d in Engine.draws)
 			{
 				string what = d.text ? "\"" + d.what.Replace("\n", " | ").Replace("\t", "") + "\" (" + d.style + ")" : d.what;

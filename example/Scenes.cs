@@ -214,7 +214,7 @@ namespace Example
 			// beyond it that patrols first.
 			GameObject prefab = Prefab("Scenario0");
 			Points(prefab, "StartPoints", new Vector3(0, 0, 12), new Vector3(3, 0, 25));
-			Points(prefab, "WayPoints", new Vector3(-4, 0, 22), new Vector3(4, 0, 22), new Vector3(0, 0, 26));
+			Points(prefab, "WayPoints", new Vector3(-4, 0, 16), new Vector3(4, 0, 16), new Vector3(0, 0, 19));
 			scenario.scenarioPrefab = prefab;
 			scenario.graphData = new TextAsset { name = "graphData", bytes = new byte[] { 1, 2, 3, 4 } };
 			ZombiePreset walker = Preset("Walker", 3, 10, 1.5f);
@@ -264,7 +264,7 @@ namespace Example
 			var weapons = Fill(player.AddComponent<WeaponManager>());
 			weapons.grenadeOrigin = Child(eye, "GrenadeOrigin", new Vector3(0.3f, -0.2f, 0.5f)).transform;
 			WeaponBehaviour gun = Weapon("Gun", WeaponType.Automatic, "weapon_gun", 1, 1, 0.25f);
-			gun.ammo = Ammo(GunAmmoKey, 30);
+			gun.ammo = Ammo(GunAmmoKey, 100);
 			gun.accuracyError = 2;
 			gun.maxAccuracyRadius = 10;
 			WeaponBehaviour shotgun = Weapon("Shotgun", WeaponType.Automatic, ShotgunKey, 0, 1, 0.8f);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using Example;
 using UnityEngine;
@@ -8,41 +9,81 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Starts the example's runner at scene 0 on a prefs file of the test's own, with the game's
-	/// statics as a new process has them.
+	/// Starts the example's runner at scene 0 on a prefs file of the tests' own, with the game's
+	/// statics as a new process has them, and plays through it.
 	/// </summary>
 	public static class Play
 	{
-		public static Runner Start(bool cheat = false, string prefs = null)
+		public static readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-prefs.txt");
+
+		/// <summary>
+		/// prefs: saved ints such as "money_saved=500".
+		/// </summary>
+		public static Runner Start(bool cheat = false, params string[] prefs)
 		{
-			PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "game-tests-prefs.txt");
+			PlayerPrefs.path = PrefsFile;
 			Mitato.Prefs.Clear();
-			foreach (var kv in new System.Collections.Generic.Dictionary<string, int>(Parse(prefs)))
-				PlayerPrefs.SetInt(kv.Key, kv.Value);
+			foreach (string kv in prefs) PlayerPrefs.SetInt(kv.Split('=')[0], int.Parse(kv.Split('=')[1]));
 			GameLogic.state = GameLogic.State.None;
 			GameLogic.scenario = GameLogic.level = GameLogic.wave = 0;
 			GameLogic.cheated = false;
 			MoneyManager.Earned = 0;
+			Random.seed = 0;
 			return new Runner(cheat);
 		}
 
-		static System.Collections.Generic.Dictionary<string, int> Parse(string prefs)
-		{
-			var result = new System.Collections.Generic.Dictionary<string, int>();
-			if (prefs != null)
-				foreach (string kv in prefs.Split(' '))
-					result[kv.Split('=')[0]] = int.Parse(kv.Split('=')[1]);
-			return result;
-		}
-
 		/// <summary>
-		/// Runs each line; answers what the last one printed.
+		/// Runs each line; answers all that they printed.
 		/// </summary>
 		public static string Do(this Runner runner, params string[] lines)
 		{
 			string output = "";
-			foreach (string line in lines) output = runner.Run(line);
+			foreach (string line in lines) output += runner.Run(line);
 			return output;
+		}
+
+		/// <summary>
+		/// From the title into level 1, its help closed by a tap.
+		/// </summary>
+		public static Runner StartLevel(params string[] prefs)
+		{
+			Runner game = Start(false, prefs);
+			game.Do("tap 600 400", "tap 208 130", "tap 400 240");
+			Assert.Equal("Game", Application.loadedLevelName);
+			return game;
+		}
+
+		public static List<ZombieFSM> Zombies()
+		{
+			var result = new List<ZombieFSM>();
+			foreach (ZombieFSM z in Object.FindObjectsOfType(typeof(ZombieFSM)))
+				if (z.life > 0) result.Add(z);
+			return result;
+		}
+
+		public static Transform Player { get { return GameObject.FindGameObjectWithTag("Player").transform; } }
+
+		/// <summary>
+		/// Holds the fire button for a second whenever a zombie is near, else waits a second; answers
+		/// what came.
+		/// </summary>
+		public static string Defend(this Runner game, int seconds)
+		{
+			string output = "";
+			for (int s = 0; s < seconds && Application.loadedLevelName == "Game"; s++)
+			{
+				bool near = Zombies().Exists(z => (z.transform.position - Player.position).magnitude < 8);
+				output += near ? game.Do("down 0 700 400", "wait 1", "up 0") : game.Do("wait 1");
+			}
+			return output;
+		}
+
+		/// <summary>
+		/// How many printed lines hold the text.
+		/// </summary>
+		public static int Count(this string output, string text)
+		{
+			return System.Array.FindAll(output.Split('\n'), l => l.Contains(text)).Length;
 		}
 	}
 }

@@ -79,6 +79,8 @@ public class GameLogic:MonoBehaviour{
   /// CurrentWave is read.
   /// </summary>
   public void StartScenario(){
+    // A level begins in None, whatever state the last one was left in.
+    state = State.None;
     CurrentScenario.Start();
     CurrentLevel.Start();
     CurrentWave.Start();

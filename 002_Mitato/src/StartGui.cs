@@ -61,6 +61,9 @@ public class StartGui : MonoBehaviour
 //METHODS
   private void Awake()
   {
+    // Applies the saved mute to the listener, as SoundManager asks at startup.
+    SoundManager.muted = SoundManager.muted;
+
     touchManager.AddButton(GUIHelper.PointsRect(450, 6, 500, 60),
         OnHelpPressed,
         OnHelpEnded);
