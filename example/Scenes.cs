@@ -230,7 +230,7 @@ namespace Example
 			{
 				scenario.levels[i] = new Level {
 					waves = new[] {
-						new Wave { zombies = new[] { walker, walker }, limit = 2, speed = 2 },
+						new Wave { zombies = new[] { walker, walker, walker }, limit = 2, speed = 2 },
 						new Wave { zombies = new[] { walker, brute }, limit = 2, speed = 2 } },
 					drop_items = drops,
 					prize_items = new[] { drops[1], drops[1], drops[1] },

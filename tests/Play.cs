@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -28,8 +29,16 @@ namespace Tests
 			GameLogic.scenario = GameLogic.level = GameLogic.wave = 0;
 			GameLogic.cheated = false;
 			MoneyManager.Earned = 0;
+			CameraLook.delta = new Vector2(0, 0);
+			Reset(typeof(WeaponManager), "_state", WeaponManager.State.None);
+			Reset(typeof(PlayerControl), "stepCounter", 0f);
 			Random.seed = 0;
 			return new Runner(cheat);
+		}
+
+		static void Reset(System.Type type, string field, object value)
+		{
+			type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
 		}
 
 		/// <summary>
@@ -76,6 +85,20 @@ namespace Tests
 				output += near ? game.Do("down 0 700 400", "wait 1", "up 0") : game.Do("wait 1");
 			}
 			return output;
+		}
+
+		/// <summary>
+		/// Waits half a second at a time, a minute at most, until the text is printed; answers that
+		/// half second's output.
+		/// </summary>
+		public static string WaitFor(this Runner game, string text)
+		{
+			for (int i = 0; i < 120; i++)
+			{
+				string output = game.Run("wait 0.5");
+				if (output.Contains(text)) return output;
+			}
+			return "";
 		}
 
 		/// <summary>
