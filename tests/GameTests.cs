@@ -128,6 +128,8 @@ namespace Tests
 			Assert.Contains("> java com.game.LoadLibraries.ShowInterstitialUnity", died);
 			Assert.Contains("\"000050\" (cash)", game.Do("wait 1.2"));
 			Assert.Contains("> load Game", game.Do("tap 154 415"));
+			// The retry starts from the start delay and the first wave's banner.
+			Assert.Contains("wave0 @", game.Do("tap 400 240", "wait 2.5"));
 		}
 
 		[Fact]
