@@ -299,12 +299,14 @@ namespace Example
 			logic.cheatOn = cheat;
 			logic.debugOn = debug;
 
+			// The order of the scripts' Updates: the pause menu, the controls, then the help over both,
+			// so that one back key reaches only the topmost of them.
+			Script<PauseGui>();
 			var gui = Script<GameGui>();
 			gui.blinkColor = new Color(1, 0, 0, 0.5f);
 			player.AddComponent<PlayerControl>().moveTouchPad = gui;
 			Fill(player.AddComponent<StepSound>()).sounds = new[] { Art<AudioClip>("step0"), Art<AudioClip>("step1") };
 			Script<WavesGUI>().textures = Textures("wave", 2);
-			Script<PauseGui>();
 			Script<HelpGui>().tips = Textures("tip", 3);
 			Script<FPS_Display>();
 		}

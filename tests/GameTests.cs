@@ -202,8 +202,10 @@ namespace Tests
 			Runner game = Play.Start();
 			Assert.Contains("> java com.game.LoadLibraries.HideBannerUnity", game.Do("tap 600 400", "tap 208 130"));
 			game.Do("tap 400 240");
-			Assert.Contains("> java com.game.LoadLibraries.ShowBannerUnity", game.Do("key back"));
-			Assert.Contains("> java com.game.LoadLibraries.HideBannerUnity", game.Do("key back"));
+			string paused = game.Do("key back");
+			Assert.Contains("> java com.game.LoadLibraries.ShowBannerUnity", paused);
+			Assert.DoesNotContain("HideBannerUnity", paused);
+			Assert.Contains("> java com.game.LoadLibraries.HideBannerUnity", game.Do("tap 400 200"));
 		}
 
 		[Fact]
