@@ -68,8 +68,6 @@ namespace UnityEngine
 			Attach(transform);
 		}
 
-		public GameObject() : this("New Game Object") { }
-
 		internal bool InScene { get { return !destroyed && !transform.root.gameObject.asset; } }
 
 		internal void Attach(Component c)
@@ -134,7 +132,6 @@ namespace UnityEngine
 		public string tag { get { return gameObject.tag; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
@@ -245,7 +242,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public int childCount { get { return children.Count; } }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}
 
