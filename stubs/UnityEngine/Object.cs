@@ -252,9 +252,9 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		Color[] pixels;
-		public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
-		public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
+		// Nothing is drawn, so pixels are not kept.
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public void SetPixel(int x, int y, Color color) { }
 		public void Apply() { }
 	}
 

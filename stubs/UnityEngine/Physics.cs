@@ -95,7 +95,6 @@ namespace UnityEngine
 
 		internal static bool Ignored(Collider a, Collider b)
 		{
-			ignored.RemoveAll(p => !p.Key || !p.Value);
 			return ignored.Exists(p => (p.Key == a && p.Value == b) || (p.Key == b && p.Value == a));
 		}
 
@@ -154,6 +153,7 @@ namespace UnityEngine
 		// ignore tells its object and stops it.
 		internal static void Step()
 		{
+			ignored.RemoveAll(p => !p.Key || !p.Value);
 			List<Collider> colliders = Colliders();
 			foreach (GameObject go in GameObject.all.ToArray())
 			{
