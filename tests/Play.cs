@@ -28,6 +28,7 @@ namespace Tests
 			GameLogic.state = GameLogic.State.None;
 			GameLogic.scenario = GameLogic.level = GameLogic.wave = 0;
 			GameLogic.cheated = false;
+			LevelManager.last_scenario = 0;
 			MoneyManager.Earned = 0;
 			CameraLook.delta = new Vector2(0, 0);
 			Reset(typeof(WeaponManager), "_state", WeaponManager.State.None);

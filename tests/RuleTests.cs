@@ -113,6 +113,19 @@ namespace Tests
 			GameLogic.debug = true;
 			Assert.False(LevelManager.IsLevelLocked(0, 5));
 			GameLogic.debug = false;
+			// With a second scenario in the game, the first's last level opens the second's first.
+			Runner game = Play.Start();
+			int index = Engine.scenes.FindIndex(scene => scene.Key == "Game");
+			System.Action build = Engine.scenes[index].Value;
+			Engine.scenes[index] = new KeyValuePair<string, System.Action>("Game", () => {
+				build();
+				var logic = (GameLogic)Object.FindObjectOfType(typeof(GameLogic));
+				logic.scenarios = new[] { logic.scenarios[0], logic.scenarios[0] };
+			});
+			game.Do("tap 600 400", "tap 208 130");
+			GameLogic.level = 11;
+			LevelManager.LevelCleared();
+			Assert.False(LevelManager.IsLevelLocked(1, 0));
 		}
 
 		[Fact]

@@ -33,17 +33,17 @@ public class AdsController : MonoBehaviour {
 	public static void ShowInterstitial()
 	{
 		if (AndroidStudioProyect) {
-			// Each call makes a fresh Java class handle; none is kept or disposed.
-			AndroidJavaClass clase = new AndroidJavaClass("com.game.LoadLibraries");
-			clase.CallStatic ("ShowInterstitialUnity");
+			// Each call makes a fresh Java class handle and disposes it once the call returns.
+			using (AndroidJavaClass clase = new AndroidJavaClass("com.game.LoadLibraries"))
+				clase.CallStatic ("ShowInterstitialUnity");
 		}
 	}
 
 	public static void ShowVideo()
 	{
 		if (AndroidStudioProyect) {
-			AndroidJavaClass clase = new AndroidJavaClass("com.game.LoadLibraries");
-			clase.CallStatic ("ShowVideoUnity");
+			using (AndroidJavaClass clase = new AndroidJavaClass("com.game.LoadLibraries"))
+				clase.CallStatic ("ShowVideoUnity");
 		}
 	}
 
@@ -52,8 +52,8 @@ public class AdsController : MonoBehaviour {
 		rewardSelected = reward;
 		if (AndroidStudioProyect) {
 			Debug.Log ("Reward " + reward);
-			AndroidJavaClass clase = new AndroidJavaClass ("com.game.LoadLibraries");
-			clase.CallStatic ("ShowVideoRewardUnity");
+			using (AndroidJavaClass clase = new AndroidJavaClass ("com.game.LoadLibraries"))
+				clase.CallStatic ("ShowVideoRewardUnity");
 		} else {
 			Debug.Log ("Reward debug");
 			// Finds the object by the name the static constructor gave it, so renaming that object
@@ -72,16 +72,16 @@ public class AdsController : MonoBehaviour {
 	public static void ShowBanner()
 	{
 		if (AndroidStudioProyect) {
-			AndroidJavaClass clase = new AndroidJavaClass("com.game.LoadLibraries");
-			clase.CallStatic ("ShowBannerUnity");
+			using (AndroidJavaClass clase = new AndroidJavaClass("com.game.LoadLibraries"))
+				clase.CallStatic ("ShowBannerUnity");
 		}
 	}
 
 	public static void HideBanner()
 	{
 		if (AndroidStudioProyect) {
-			AndroidJavaClass clase = new AndroidJavaClass("com.game.LoadLibraries");
-			clase.CallStatic ("HideBannerUnity");
+			using (AndroidJavaClass clase = new AndroidJavaClass("com.game.LoadLibraries"))
+				clase.CallStatic ("HideBannerUnity");
 		}
 	}
 

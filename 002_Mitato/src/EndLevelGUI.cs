@@ -183,6 +183,7 @@ public class EndLevelGUI : MonoBehaviour {
 	}
 	
 	public void OnMarketEnded(TouchInput touch) {
+		if(!market_pressed) return;
 		market_pressed = false;
 		audio.PlayOneShot(tapSound);
 		MarketGui.previousLevel = 3;

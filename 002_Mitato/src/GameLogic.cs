@@ -64,6 +64,7 @@ public class GameLogic:MonoBehaviour{
   public void Awake(){
     debug = debugOn;
     cheat = cheatOn;
+    LevelManager.last_scenario = scenarios.Length - 1;
 
     // In cheat mode, leaves for the Market scene unless cheated is already set.
     if(cheat && !cheated){

@@ -3,7 +3,7 @@ using UnityEngine;
 public static class LevelManager{
 
   [System.NonSerialized]
-  static private int last_scenario = 0;
+  static public int last_scenario = 0;
 
   [System.NonSerialized]
   static private int last_level = 11;

@@ -320,8 +320,8 @@ public class MarketGui : MonoBehaviour
       MoneyManager.Spend(item.price);
       audio.PlayOneShot(buySound);
 
-      // Stock can exceed stock_limit: with stock 9, limit 10 and pack 5 it becomes 14.
-      item.stock += Mathf.Clamp(item.stock_pack, 0, item.stock_limit);
+      // Stock stops at stock_limit: with stock 9, limit 10 and pack 5 it becomes 10.
+      item.stock += Mathf.Clamp(item.stock_pack, 0, item.stock_limit - item.stock);
     }
   }
 

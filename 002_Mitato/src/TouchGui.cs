@@ -81,7 +81,7 @@ public partial class TouchGui : MonoBehaviour
 		foreach (TouchArea area in touchAreas)
 		{
 			GUIHelper.DrawTexture(area.normalTexture, area.centerPosition);
-			GUIHelper.DrawTexture(area.pressedTexture, area.centerPosition);
+			if (area.fingerId != -1) GUIHelper.DrawTexture(area.pressedTexture, area.centerPosition);
 			GUI.Box(area.BeginArea, "WW");
 		}
 

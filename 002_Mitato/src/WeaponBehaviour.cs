@@ -145,10 +145,9 @@ public class WeaponBehaviour : MonoBehaviour
 					var target = obj.bounds.center;
 					var ray = new Ray(origin, target - origin);
 					
-					// The ray toward each overlapped collider reports the first thing it hits, so
-					// OnHit goes to the overlapped object even when something else blocks the
-					// line.
-					if (Physics.Raycast(ray.origin, ray.direction, out hitInfo)) {
+					// The ray toward each overlapped collider reports the first thing it hits; OnHit
+					// goes to the overlapped object only when nothing else blocks the line.
+					if (Physics.Raycast(ray.origin, ray.direction, out hitInfo) && hitInfo.collider == obj) {
 						var hit  = new HitInfo {hit = hitInfo, weapon = this};
 						obj.gameObject.SendMessage("OnHit", hit, SendMessageOptions.DontRequireReceiver);
 					}
