@@ -36,9 +36,9 @@ public class AnimationSpeed : MonoBehaviour {
 	}
 	
 	public void Update() {
-		// KeyCode 49 is Alpha1, so keys 1 to 7 pick entries 0 to 6.
+		// Keys 1 to 7 pick entries 0 to 6.
 		for(int i = 0; i < 7; i++)
-			if(Input.GetKeyDown((KeyCode) (49 + i)))
+			if(Input.GetKeyDown(KeyCode.Alpha1 + i))
 				select(i);
 		
 		controller.SimpleMove(tr.forward * (float) speed);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using System.Text;
 using Mitato;
 
 [Serializable]
@@ -49,15 +48,15 @@ public class FPS_Display : MonoBehaviour {
 			// These counts include loaded assets and hidden objects, and are refreshed once per
 			// interval rather than every frame.
 			resourcesAll = Resources.FindObjectsOfTypeAll(typeof(UnityEngine.Object)).Length;
-			resourcesTextures = (Resources.FindObjectsOfTypeAll(typeof(Texture)) as Texture[]).Length;
-			resourcesAudioClips = (Resources.FindObjectsOfTypeAll(typeof(AudioClip)) as AudioClip[]).Length;
-			resourcesMeshes = (Resources.FindObjectsOfTypeAll(typeof(Mesh)) as Mesh[]).Length;
-			resourcesMaterials = (Resources.FindObjectsOfTypeAll(typeof(Material)) as Material[]).Length;
-			resourcesGameObjects = (Resources.FindObjectsOfTypeAll(typeof(GameObject)) as GameObject[]).Length;
-			resourcesComponents = (Resources.FindObjectsOfTypeAll(typeof(Component)) as Component[]).Length;
+			resourcesTextures = Resources.FindObjectsOfTypeAll(typeof(Texture)).Length;
+			resourcesAudioClips = Resources.FindObjectsOfTypeAll(typeof(AudioClip)).Length;
+			resourcesMeshes = Resources.FindObjectsOfTypeAll(typeof(Mesh)).Length;
+			resourcesMaterials = Resources.FindObjectsOfTypeAll(typeof(Material)).Length;
+			resourcesGameObjects = Resources.FindObjectsOfTypeAll(typeof(GameObject)).Length;
+			resourcesComponents = Resources.FindObjectsOfTypeAll(typeof(Component)).Length;
 			
 			// Counts only active objects in the scene, unlike the counts above.
-			resourcesZombies = (FindObjectsOfType(typeof(ZombieFSM)) as ZombieFSM[]).Length;
+			resourcesZombies = FindObjectsOfType(typeof(ZombieFSM)).Length;
 		}
 	}
 	
@@ -76,19 +75,19 @@ public class FPS_Display : MonoBehaviour {
 		string msg = string.Empty;
 		msg += String.Format("FPS:\t\t\t {0:F2}\n", fps);
 		msg += "\nRESOURCES:\n";
-		msg += new StringBuilder("All:\t\t\t ").Append(resourcesAll).Append(" \n").ToString();
-		msg += new StringBuilder("Textures:\t\t\t ").Append(resourcesTextures).Append(" \n").ToString();
-		msg += new StringBuilder("AudioClips:\t\t\t ").Append(resourcesAudioClips).Append(" \n").ToString();
-		msg += new StringBuilder("Meshes:\t\t\t ").Append(resourcesMeshes).Append(" \n").ToString();
-		msg += new StringBuilder("Materials:\t\t\t ").Append(resourcesMaterials).Append(" \n").ToString();
-		msg += new StringBuilder("GameObjects:\t\t\t ").Append(resourcesGameObjects).Append(" \n").ToString();
-		msg += new StringBuilder("Components:\t\t\t ").Append(resourcesComponents).Append(" \n").ToString();
-		msg += new StringBuilder("Zombies:\t\t\t ").Append(resourcesZombies).Append(" \n").ToString();
+		msg += "All:\t\t\t " + resourcesAll + " \n";
+		msg += "Textures:\t\t\t " + resourcesTextures + " \n";
+		msg += "AudioClips:\t\t\t " + resourcesAudioClips + " \n";
+		msg += "Meshes:\t\t\t " + resourcesMeshes + " \n";
+		msg += "Materials:\t\t\t " + resourcesMaterials + " \n";
+		msg += "GameObjects:\t\t\t " + resourcesGameObjects + " \n";
+		msg += "Components:\t\t\t " + resourcesComponents + " \n";
+		msg += "Zombies:\t\t\t " + resourcesZombies + " \n";
 		
 		// Set by other scripts and shown under the counts; null adds nothing.
 		msg += debugInfo;
 
-		GUI.Label(new Rect(10, 100, 300, 500), msg.ToString());
+		GUI.Label(new Rect(10, 100, 300, 500), msg);
 
 		GUI.matrix = oldMatrix;
 	}

@@ -98,14 +98,13 @@ public class HelpGui : MonoBehaviour
 
 	public void OnBackgroundTapped(TouchInput touch)
 	{
-		bool play_sound = true;
 		audio.PlayOneShot(tapSound);
 		on = false;
 		time_fiction = 0;
 		tip_index = 0;
 		// Only unpauses when this overlay did the pausing; when opened by other code, that code
 		// owns the pause state.
-		if (show_at_start == play_sound)
+		if (show_at_start)
 		{
 			show_at_start = false;
 			PauseManager.Unpause();

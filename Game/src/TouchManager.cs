@@ -92,29 +92,29 @@ public partial class TouchManager
 	}
 	
 	public void DebugGUI() {
-		var great_transparent_red   = new Color(.5f, 0, 0, .7f);
-		var transparent_blue        = new Color(0, 0.5f, 0, .2f);
-		var transparent_orange      = new Color(1, 0, 0, .2f);
+		var dark_red                = new Color(.5f, 0, 0, .7f);
+		var transparent_dark_green  = new Color(0, 0.5f, 0, .2f);
+		var transparent_red         = new Color(1, 0, 0, .2f);
 		var transparent_green       = new Color(0, 1, 0, .2f);
 		
-		var amarillageno            = new Color(0, 0, 1, .2f);
+		var transparent_blue        = new Color(0, 0, 1, .2f);
 		
 		foreach (var area in _touchAreas) {
 			// A fingerId of -1 marks an area no finger holds; other values draw in the latched
 			// colours.
 			if (area.fingerId != -1) {
 				GUI.DrawTexture(area.LatchArea, Mitato.GUIHelper.ColoredTexture(transparent_green));
-				GUI.DrawTexture(area.BeginArea, Mitato.GUIHelper.ColoredTexture(transparent_orange));
+				GUI.DrawTexture(area.BeginArea, Mitato.GUIHelper.ColoredTexture(transparent_red));
 			}
 			else {
-				GUI.DrawTexture(area.LatchArea, Mitato.GUIHelper.ColoredTexture(transparent_blue));
-				GUI.DrawTexture(area.BeginArea, Mitato.GUIHelper.ColoredTexture(great_transparent_red));
+				GUI.DrawTexture(area.LatchArea, Mitato.GUIHelper.ColoredTexture(transparent_dark_green));
+				GUI.DrawTexture(area.BeginArea, Mitato.GUIHelper.ColoredTexture(dark_red));
 			}
 		}
 		
 		foreach (var touch in Touches) {
 			var touchRect = new Rect(touch.position.x - 10, touch.position.y - 10, 20, 20);
-			GUI.DrawTexture(touchRect, Mitato.GUIHelper.ColoredTexture(amarillageno));
+			GUI.DrawTexture(touchRect, Mitato.GUIHelper.ColoredTexture(transparent_blue));
 		}
 	}
 }

@@ -202,8 +202,6 @@ public class WeaponBehaviour : MonoBehaviour
 		
 		var position = tr.localPosition;
 		position.x = x;
-		tr.localPosition = position;
-		position = tr.localPosition;
 		position.y = y;
 		tr.localPosition = position;
 		
